@@ -1,0 +1,122 @@
+using System;
+using System.IO;
+using Xunit;
+
+namespace TorvaRio.RemoteInspector.Tests
+{
+    public class RemoteInspectorProtocolTests
+    {
+        private static Message RoundTrip(Message msg)
+        {
+            return RemoteInspectorProtocol.ParseMessage(RemoteInspectorProtocol.CreateMessage(msg));
+        }
+
+        private static byte[] Bytes(Action<BinaryWriter> write)
+        {
+            MemoryStream ms = new MemoryStream();
+            using (BinaryWriter bw = new BinaryWriter(ms))
+            {
+                write(bw);
+            }
+            return ms.ToArray();
+        }
+
+        private static RemoteGameObject Obj(string id, string name, bool enabled, params RemoteGameObject[] children)
+        {
+            return new RemoteGameObject(id, name, null, enabled, children);
+        }
+
+        private static void AssertSameObject(RemoteGameObject expected, RemoteGameObject actual)
+        {
+            Assert.Equal(expected.Id, actual.Id);
+            Assert.Equal(expected.Name, actual.Name);
+            Assert.Equal(expected.Enabled, actual.Enabled);
+            Assert.Equal(expected.ChildObjects.Length, actual.ChildObjects.Length);
+            for (int i = 0; i < expected.ChildObjects.Length; i++)
+            {
+                AssertSameObject(expected.ChildObjects[i], actual.ChildObjects[i]);
+            }
+        }
+
+        [Fact]
+        public void HierarchyComesBackWithTheSameTreeUnderANewRoot()
+        {
+            RemoteGameObject[] objects =
+            {
+                Obj("1", "Player", true, Obj("2", "Camera", true, Obj("3", "Lens", true)), Obj("4", "Weapon", true)),
+                Obj("5", "Hidden", false)
+            };
+
+            HierarchyMessage msg = Assert.IsType<HierarchyMessage>(RoundTrip(new HierarchyMessage(new RemoteScene(objects))));
+
+            RemoteGameObject root = msg.scene.RootGameObject;
+            Assert.Equal("", root.Id);
+            Assert.Equal("Root", root.Name);
+            AssertSameObject(new RemoteScene(objects).RootGameObject, root);
+        }
+
+        [Fact]
+        public void SetActiveComesBackWithTheSameObjectAndFlag()
+        {
+            SetActiveMessage msg = Assert.IsType<SetActiveMessage>(RoundTrip(new SetActiveMessage("42", false)));
+
+            Assert.Equal("42", msg.ObjId);
+            Assert.False(msg.SetEnabled);
+        }
+
+        [Fact]
+        public void CommandComesBackAsSimpleMessage()
+        {
+            SimpleMessage msg = Assert.IsType<SimpleMessage>(RoundTrip(new SimpleMessage(ActionId.TOGGLE_RENDERERS)));
+
+            Assert.Equal(ActionId.TOGGLE_RENDERERS, msg.ActionId);
+        }
+
+        [Fact]
+        public void ActionIdTravelsByName()
+        {
+            byte[] expected = Bytes(bw => bw.Write("REQUEST_HIERARCHY"));
+
+            Assert.Equal(expected, RemoteInspectorProtocol.CreateMessage(new SimpleMessage(ActionId.REQUEST_HIERARCHY)));
+        }
+
+        [Fact]
+        public void UnknownActionNameIsRejected()
+        {
+            byte[] data = Bytes(bw => bw.Write("NO_SUCH_ACTION"));
+
+            Assert.Throws<ArgumentException>(() => RemoteInspectorProtocol.ParseMessage(data));
+        }
+
+        [Theory]
+        [InlineData(-1)]
+        [InlineData(2)]
+        public void ChildCountOutsideTheRemainingBytesIsRejected(int childCount)
+        {
+            // The root claims childCount children, but the 13 bytes of the one leaf that follows
+            // hold only one object of at least 7 bytes.
+            byte[] data = Bytes(bw =>
+            {
+                bw.Write("HIERARCHY");
+                bw.Write("");
+                bw.Write("Root");
+                bw.Write(true);
+                bw.Write(childCount);
+                bw.Write("");
+                bw.Write("Camera");
+                bw.Write(true);
+                bw.Write(0);
+            });
+
+            Assert.Throws<InvalidDataException>(() => RemoteInspectorProtocol.ParseMessage(data));
+        }
+
+        [Fact]
+        public void MessageLargerThanMaxSizeIsRefused()
+        {
+            SetActiveMessage msg = new SetActiveMessage(new string('x', RemoteInspectorProtocol.MSG_MAX_SIZE), true);
+
+            Assert.Throws<NotSupportedException>(() => RemoteInspectorProtocol.CreateMessage(msg));
+        }
+    }
+}
