@@ -49,10 +49,7 @@ namespace TorvaRio.RemoteInspector.Tests
 
             HierarchyMessage msg = Assert.IsType<HierarchyMessage>(RoundTrip(new HierarchyMessage(new RemoteScene(objects))));
 
-            RemoteGameObject root = msg.scene.RootGameObject;
-            Assert.Equal("", root.Id);
-            Assert.Equal("Root", root.Name);
-            AssertSameObject(new RemoteScene(objects).RootGameObject, root);
+            AssertSameObject(Obj("", "Root", true, objects), msg.scene.RootGameObject);
         }
 
         [Fact]
