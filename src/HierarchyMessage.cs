@@ -54,18 +54,23 @@ namespace TorvaRio.RemoteInspector
         {
             var frames = new Stack<Tuple<string, string, bool, RemoteGameObject[]>>();
             var filled = new Stack<int>();
+            // Objects announced but not yet read, starting with the outermost one.
+            long owed = 1;
             while (true)
             {
                 string id = br.ReadString();
                 string name = br.ReadString();
                 bool enabled = br.ReadBoolean();
                 int childObjCount = br.ReadInt32();
-                // Each child takes at least 7 bytes, so with 70 bytes left at most 10 children
-                // fit. A larger count is corrupt and is rejected before the array is allocated.
-                if (childObjCount < 0 || childObjCount > RemainingBytes(br) / MIN_SERIALIZED_OBJECT_SIZE)
+                owed--;
+                // Each child takes at least 7 bytes, and so does each object that open parents still
+                // owe, so with 70 bytes left and 4 owed at most 6 children fit. A larger count is
+                // corrupt and is rejected before the array is allocated.
+                if (childObjCount < 0 || childObjCount > RemainingBytes(br) / MIN_SERIALIZED_OBJECT_SIZE - owed)
                 {
                     throw new InvalidDataException("Invalid child object count: " + childObjCount);
                 }
+                owed += childObjCount;
                 frames.Push(Tuple.Create(id, name, enabled, new RemoteGameObject[childObjCount]));
                 filled.Push(0);
 

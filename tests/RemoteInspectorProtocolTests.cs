@@ -86,21 +86,27 @@ namespace TorvaRio.RemoteInspector.Tests
         }
 
         [Theory]
-        [InlineData(-1)]
-        [InlineData(2)]
-        public void ChildCountOutsideTheRemainingBytesIsRejected(int childCount)
+        [InlineData(-1, 0)]
+        [InlineData(4, 0)]
+        [InlineData(2, 1)]
+        public void ChildCountOutsideTheRemainingBytesIsRejected(int rootChildCount, int cameraChildCount)
         {
-            // The root claims childCount children, but the 13 bytes of the one leaf that follows
-            // hold only one object of at least 7 bytes.
+            // The 24 bytes after the root hold Camera and one leaf, so at most three objects of at
+            // least 7 bytes. With (2, 1) Camera's one child fits alone, but not beside the second
+            // child the root still owes.
             byte[] data = Bytes(bw =>
             {
                 bw.Write("HIERARCHY");
                 bw.Write("");
                 bw.Write("Root");
                 bw.Write(true);
-                bw.Write(childCount);
+                bw.Write(rootChildCount);
                 bw.Write("");
                 bw.Write("Camera");
+                bw.Write(true);
+                bw.Write(cameraChildCount);
+                bw.Write("");
+                bw.Write("Lens");
                 bw.Write(true);
                 bw.Write(0);
             });
