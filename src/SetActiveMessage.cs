@@ -31,9 +31,7 @@ namespace TorvaRio.RemoteInspector
             string objId = br.ReadString();
             bool enable = br.ReadBoolean();
 
-            SetActiveMessage msg = new SetActiveMessage(objId, enable);
-
-            return msg;
+            return new SetActiveMessage(objId, enable);
         }
     }
 }
