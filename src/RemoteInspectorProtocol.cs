@@ -65,12 +65,9 @@ namespace TorvaRio.RemoteInspector
 
         private static void WriteMessage(Message message, BinaryWriter bw)
         {
-            ActionId actionId = message.ActionId;
-            string idString = actionId.ToString();
-
             // The id must come before the payload, because ReadMessage picks the payload reader
             // from it.
-            bw.Write(idString);
+            bw.Write(message.ActionId.ToString());
 
             message.Serialize(bw);
         }
