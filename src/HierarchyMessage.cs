@@ -42,8 +42,7 @@ namespace TorvaRio.RemoteInspector
         {
             RemoteGameObject obj = DeserializeGameObject(br);
             // Only the children are kept, because RemoteScene recreates the root.
-            RemoteScene scene = new RemoteScene(obj.ChildObjects);
-            return new HierarchyMessage(scene);
+            return new HierarchyMessage(new RemoteScene(obj.ChildObjects));
         }
 
         /// <summary>
